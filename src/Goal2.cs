@@ -62,10 +62,9 @@ public class Goal2 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This is the 3D trigger callback, so it fires only for 3D colliders, not the 2D ones the
-	/// other goals use.
+	/// The 2D trigger callback, the same that the bike's 2D colliders raise on the other goals.
 	/// </summary>
-	void OnTriggerEnter(Collider colInfo)
+	void OnTriggerEnter2D(Collider2D colInfo)
 	{
 
 		if (colInfo.CompareTag("Player")) 

@@ -314,10 +314,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component
-	{
-	}
-
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;

@@ -65,11 +65,12 @@ public class JobTests
 	public void SoundSwitchSavesTheChoiceAndSilencesTheSlowMotionSound ()
 	{
 		var shows = Play ("load MainMenu", "wait 1", "click SoundButton SoundFunButton", "show", "pref SoundBoolean",
-			"load Level1.1", "enter Slowmotion BikeBody", "show");
+			"load Level1.1", "enter Slowmotion BikeBody", "enter Finish BikeBody", "show");
 		Assert.Contains ("\nSoundButton active audio=stopped", shows[1]);
 		Assert.Contains ("\n  SoundOff active", shows[1]);
 		Assert.Contains ("\nSoundBoolean=1", shows[1]);
 		Assert.Contains ("\nSlowmotion active audio=stopped", shows[2]);
+		Assert.Contains ("\nFinish active audio=stopped", shows[2]);
 	}
 
 	[Fact]
@@ -181,6 +182,28 @@ public class JobTests
 		var shows = Play (Gate ("Level1.4", 4, "wait 2", "show", "pref level1:5", "pref level2:1", "pref level1:4stars"));
 		Assert.Contains ("\nLevelup active", shows[1]);
 		Assert.Contains ("\nlevel1:5=0\nlevel2:1=0\nlevel1:4stars=0", shows[1]);
+	}
+
+	[Fact]
+	public void CrossingTheFinishLineGradesStarsAndUnlocksTheNextLevel ()
+	{
+		var shows = Play ("load Level1.1", "wait 10", "enter Finish BikeBody", "wait 1", "show", "pref level1:2", "pref level1:1stars");
+		Assert.Contains ("\nLevelup active", shows[1]);
+		Assert.Contains ("\nstar3 active image=on", shows[1]);
+		Assert.Contains ("\nFinish active audio=playing", shows[1]);
+		Assert.Contains ("\nlevel1:2=1\nlevel1:1stars=3", shows[1]);
+	}
+
+	[Fact]
+	public void SlowerFinishKeepsTheBestStarsAndTwentyFiveSecondsEarnNone ()
+	{
+		var shows = Play ("load Level1.1", "wait 10", "enter Finish BikeBody", "wait 1", "click Finish RestartGame", "wait 18", "enter Finish BikeBody", "wait 1", "show", "pref level1:1stars",
+			"load Level1.3", "wait 25", "enter Finish BikeBody", "wait 1", "show", "pref level1:4", "pref level1:3stars");
+		Assert.Contains ("\nstar2 active image=on", shows[1]);
+		Assert.Contains ("\nlevel1:1stars=3", shows[1]);
+		Assert.Contains ("\nLevelup active", shows[2]);
+		Assert.DoesNotContain ("image=on", shows[2]);
+		Assert.Contains ("\nlevel1:4=1\nlevel1:3stars=0", shows[2]);
 	}
 
 	[Fact]
