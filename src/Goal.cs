@@ -138,6 +138,7 @@ public class Goal : MonoBehaviour
 			// Goes up on every entry and never down on exit, so a ball that rolls out and back in
 			// is counted again.
 			count = count + 1;
+			SetCountText ();
 		}
 	}
 
@@ -163,6 +164,7 @@ public class Goal : MonoBehaviour
 
 	void SetCountText()
 	{
+		countText.text = " " + count.ToString ();
 	}
 
 

@@ -155,13 +155,15 @@ public class JobTests
 	[Fact]
 	public void BallHeldInTheGateAfterFourEntriesWinsAndSavesProgress ()
 	{
-		var shows = Play (Gate ("Level1.2", 4, "wait 2", "show", "pref level1:3", "pref level1:2stars"));
-		Assert.StartsWith ("Level1.2 timeScale=0 ", shows[1]);
-		Assert.Contains ("\nLevelup active", shows[1]);
-		Assert.Contains ("\nstar3 active image=on", shows[1]);
-		Assert.Contains ("\n  LightOn active", shows[1]);
-		Assert.Contains ("\nlevel1:3=1", shows[1]);
-		Assert.Contains ("\nlevel1:2stars=3", shows[1]);
+		var shows = Play (Gate ("Level1.2", 2, "exit Goal ball", "show", "enter Goal ball", "exit Goal ball", "enter Goal ball", "wait 2", "show", "pref level1:3", "pref level1:2stars"));
+		Assert.Contains ("\nCount active text=\" 2\"", shows[1]);
+		Assert.Contains ("\nCount active text=\" 4\"", shows[2]);
+		Assert.StartsWith ("Level1.2 timeScale=0 ", shows[2]);
+		Assert.Contains ("\nLevelup active", shows[2]);
+		Assert.Contains ("\nstar3 active image=on", shows[2]);
+		Assert.Contains ("\n  LightOn active", shows[2]);
+		Assert.Contains ("\nlevel1:3=1", shows[2]);
+		Assert.Contains ("\nlevel1:2stars=3", shows[2]);
 	}
 
 	[Fact]
