@@ -22,12 +22,13 @@ namespace UnityEngine
 			public string invoke;
 			public double at;
 			public int frame;
+			public bool stopped;
 		}
 
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<string> sceneNames = new List<string>();
 		static readonly List<Action> scenes = new List<Action>();
-		internal static readonly List<Routine> routines = new List<Routine>();
+		static readonly List<Routine> routines = new List<Routine>();
 		internal static int loaded = -1;
 		internal static double now;
 		static int frame;
@@ -49,7 +50,7 @@ namespace UnityEngine
 				return;
 			}
 			objects.Clear();
-			routines.Clear();
+			Stop(r => true);
 			loaded = index;
 			scenes[index]();
 			foreach (var o in objects)
@@ -76,7 +77,7 @@ namespace UnityEngine
 				if (b.enabled)
 					Call(b, "Update");
 			foreach (var r in routines.ToArray())
-				if (routines.Contains(r) && r.frame < frame && now >= r.at && (r.owner == null || r.owner.gameObject.activeInHierarchy))
+				if (!r.stopped && r.frame < frame && now >= r.at && (r.owner == null || r.owner.gameObject.activeInHierarchy))
 					Run(r);
 		}
 
@@ -105,12 +106,20 @@ namespace UnityEngine
 		{
 			if (!r.body.MoveNext())
 			{
-				routines.Remove(r);
+				Stop(other => other == r);
 				return;
 			}
 			var wait = r.body.Current as WaitForSeconds;
 			r.at = now + (wait == null ? 0 : wait.seconds);
 			r.frame = frame;
+		}
+
+		internal static void Stop(Predicate<Routine> which)
+		{
+			foreach (var r in routines)
+				if (which(r))
+					r.stopped = true;
+			routines.RemoveAll(which);
 		}
 
 		internal static MethodInfo Method(object target, string method)
@@ -305,7 +314,7 @@ namespace UnityEngine
 
 		public void CancelInvoke(string methodName)
 		{
-			Engine.routines.RemoveAll(r => r.owner == this && r.invoke == methodName);
+			Engine.Stop(r => r.owner == this && r.invoke == methodName);
 		}
 
 		public static void print(object message)
