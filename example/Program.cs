@@ -20,6 +20,7 @@ public static class Program
 				int level = l;
 				Engine.AddScene ("Level" + w + "." + l, () => Level (level));
 			}
+		Command (new[] { "load", "MainMenu" }); // the engine starts with the first scene of the build
 		string line;
 		while ((line = Console.ReadLine ()) != null)
 			Command (line.Split (' ', StringSplitOptions.RemoveEmptyEntries));
@@ -64,8 +65,12 @@ public static class Program
 			target.SendMessage (words[2], words.Length > 3 ? words[3] : null);
 		else if (words[0] == "move")
 			target.transform.position = new Vector3 (float.Parse (words[2]), float.Parse (words[3]), target.transform.position.z);
-		else if (Named (words[2]) != null)
-			target.SendMessage (words[0] == "enter" ? "OnTriggerEnter2D" : "OnTriggerExit2D", Named (words[2]).GetComponent<Collider2D> ());
+		else
+		{
+			var other = Named (words[2]);
+			if (other != null)
+				target.SendMessage (words[0] == "enter" ? "OnTriggerEnter2D" : "OnTriggerExit2D", other.GetComponent<Collider2D> ());
+		}
 	}
 
 	static GameObject Named (string name)

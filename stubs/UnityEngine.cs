@@ -44,11 +44,6 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Load(int index)
 		{
-			if (index < 0 || index >= scenes.Count)
-			{
-				Debug.Log("Level " + index + " couldn't be loaded: it is not in the build");
-				return;
-			}
 			objects.Clear();
 			Stop(r => true);
 			loaded = index;
@@ -414,7 +409,10 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			Engine.Load(Engine.sceneNames.IndexOf(name));
+			if (Engine.sceneNames.Contains(name))
+				Engine.Load(Engine.sceneNames.IndexOf(name));
+			else
+				Debug.Log("Level '" + name + "' couldn't be loaded: it is not in the build");
 		}
 
 		public static void LoadLevelAsync(string name)
