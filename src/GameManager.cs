@@ -36,11 +36,14 @@ public class GameManager : MonoBehaviour
 		// Counts down in scaled time, so the clock halts while the game is paused and runs slower
 		// during slow motion.
 		timer -= Time.deltaTime;
-		this.timeText.text = string.Empty + this.timer.ToString("00:00");
+		this.timeText.text = string.Empty + string.Format ("{0:00}:{1:00}", (int)this.timer / 60, (int)this.timer % 60);
 		if (this.timer <= 0f)
 		{
 
 			StartCoroutine ("TimeUp");
+			// Disabling stops Update, so time runs out once. The started coroutine still runs on a
+			// disabled script.
+			this.enabled = false;
 
 
 			if (CarController.yakit <= 0) {

@@ -48,12 +48,12 @@ public class MenuManager : MonoBehaviour {
 
         foreach (GameObject child in bikebodyParts)
         {
-            // Parts become triggers so they fall through the ground, and each is moved to the
-            // world origin before detaching.
+            // Parts become triggers so they fall through the ground, and each stays where it is,
+            // on the z = 0 plane, before detaching.
             child.GetComponent<PolygonCollider2D>().isTrigger = true;
             child.AddComponent<Rigidbody2D>();
             child.GetComponent<Rigidbody2D>().gravityScale = 1f;
-            child.transform.position = new Vector3(0, 0, 0);
+            child.transform.position = new Vector3(child.transform.position.x, child.transform.position.y, 0);
         }
         obj.transform.DetachChildren();
     }

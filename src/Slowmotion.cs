@@ -7,6 +7,7 @@ public class Slowmotion : MonoBehaviour
 
     private float slowMotionTimeScale = .5f;
     private float defaultTimeScale = 1f;
+    private float defaultFixedDeltaTime = .02f;
 
     void OnTriggerEnter2D(Collider2D colInfo)
     {
@@ -15,7 +16,7 @@ public class Slowmotion : MonoBehaviour
             Time.timeScale = slowMotionTimeScale;
             // Scaling fixedDeltaTime along with timeScale keeps physics steps at the same
             // real-time rate, e.g. 0.02 becomes 0.01.
-            Time.fixedDeltaTime *= Time.timeScale;
+            Time.fixedDeltaTime = defaultFixedDeltaTime * Time.timeScale;
             // The first call comes at once. Time is restored on the sixth call, five scaled
             // seconds later, which is about ten real seconds at half speed.
             InvokeRepeating("SpeedManager", 0f, 1f);
@@ -41,6 +42,7 @@ public class Slowmotion : MonoBehaviour
         {
             CancelInvoke("SpeedManager");
             Time.timeScale = defaultTimeScale;
+            Time.fixedDeltaTime = defaultFixedDeltaTime;
             powerUpDuration = 5;
             if (PlayerPrefs.GetInt("SoundBoolean") == 0)
             {

@@ -115,11 +115,11 @@ public class JobTests
 	[Fact]
 	public void EmptyTankBlowsTheBikeApartAndRestartFillsIt ()
 	{
-		var shows = Play ("load Level1.1", "wait 99", "show", "wait 2", "show", "click BikeBody GameOverRestart", "wait 1", "show");
+		var shows = Play ("load Level1.1", "move Wheel1 5 2", "wait 99", "show", "wait 2", "show", "click BikeBody GameOverRestart", "wait 1", "show");
 		Assert.Contains ("\n  Wheel1 active", shows[1]);
 		Assert.StartsWith ("Level1.1 timeScale=0 ", shows[2]);
 		Assert.Contains ("\nGameOver active scale=(1.00, 1.00, 1.00)", shows[2]);
-		Assert.Contains ("\nWheel1 active", shows[2]);
+		Assert.Contains ("\nWheel1 active scale=(1.00, 1.00, 1.00) pos=(5.00, 2.00, 0.00)", shows[2]);
 		Assert.Contains ("\nBlast(Clone) active", shows[2]);
 		Assert.StartsWith ("Level1.1 timeScale=1 ", shows[3]);
 		Assert.Contains ("\nGameOver inactive", shows[3]);
@@ -143,7 +143,7 @@ public class JobTests
 		Assert.StartsWith ("Level1.1 timeScale=0.5 fixedDeltaTime=0.01", shows[1]);
 		Assert.Contains ("\nSlowmotion active audio=playing", shows[1]);
 		Assert.StartsWith ("Level1.1 timeScale=0.5 ", shows[2]);
-		Assert.StartsWith ("Level1.1 timeScale=1 ", shows[3]);
+		Assert.StartsWith ("Level1.1 timeScale=1 fixedDeltaTime=0.02", shows[3]);
 	}
 
 	[Fact]
