@@ -91,7 +91,7 @@ public class Goal : MonoBehaviour
 				timecountdown= 1;
 
 				// Winning needs at least four counted entries.
-				if (count > 3 && count > 2 && count > 1) {
+				if (count > 3) {
 					UnlockLevelsNextLevel();
 					StartCoroutine(MyMethod());
 
