@@ -93,7 +93,7 @@ public class Goal : MonoBehaviour
 				// Winning needs at least four counted entries.
 				if (count > 3) {
 					UnlockLevelsNextLevel();
-					StartCoroutine(MyMethod());
+					StartCoroutine(AwardStars());
 
 					StartCoroutine (Winfun ());
 
@@ -205,7 +205,7 @@ public class Goal : MonoBehaviour
 
 
 
-	IEnumerator MyMethod()
+	IEnumerator AwardStars()
 	{
 
 		Debug.Log("Before Waiting 2 seconds");

@@ -77,7 +77,7 @@ public class Goal2 : MonoBehaviour
 				gameObject.GetComponent<AudioSource> ().Play ();
 			}
 
-			StartCoroutine (MyMethod ());
+			StartCoroutine (AwardStars ());
 
 
 
@@ -111,7 +111,7 @@ public class Goal2 : MonoBehaviour
 
 
 
-	IEnumerator MyMethod()
+	IEnumerator AwardStars()
 	{
 
 		Debug.Log("Before Waiting 2 seconds");
