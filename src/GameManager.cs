@@ -56,13 +56,13 @@ public class GameManager : MonoBehaviour
 				Debug.Log ("selected number " + selectedNumber);
 				if (selectedNumber == 2) {
 					Debug.Log ("Showing Add");
-					StartCoroutine (LevelupAdmob ());
+					StartCoroutine (ShowAd ());
 				}
 			}
 		}
 	}
 
-	private IEnumerator LevelupAdmob()
+	private IEnumerator ShowAd()
 	{
 		print(Time.time);
 		yield return new WaitForSeconds(0f);

@@ -183,7 +183,7 @@ public class Goal : MonoBehaviour
 		Debug.Log ("selected number " + selectedNumber);
 		if (selectedNumber == 2) {
 			Debug.Log ("Showing Add");
-			StartCoroutine (LevelupAdmob ());
+			StartCoroutine (ShowAd ());
 		}
 
 
@@ -195,7 +195,7 @@ public class Goal : MonoBehaviour
 
 	}
 
-	private IEnumerator LevelupAdmob()
+	private IEnumerator ShowAd()
 	{
 		print(Time.time);
 		yield return new WaitForSeconds(0f);

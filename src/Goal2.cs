@@ -88,7 +88,7 @@ public class Goal2 : MonoBehaviour
 			Debug.Log ("selected number " + selectedNumber);
 			if (selectedNumber == 2) {
 				Debug.Log ("Showing Add");
-				StartCoroutine (ExampleAdmob ());
+				StartCoroutine (ShowAd ());
 			}
 			
 
@@ -101,7 +101,7 @@ public class Goal2 : MonoBehaviour
 
 	}
 
-	private IEnumerator ExampleAdmob()
+	private IEnumerator ShowAd()
 	{
 		print(Time.time);
 		yield return new WaitForSeconds(0f);
