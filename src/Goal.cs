@@ -35,7 +35,7 @@ public class Goal : MonoBehaviour
 	public Text countText;
 	public GameObject gameover;
 	public float time = 0;
-	private int timer1;
+	private int holding;
 	private int teleport = 0;
 
 	private float timecountdown;
@@ -73,13 +73,13 @@ public class Goal : MonoBehaviour
 
 
 		
-		// timer1 is 1 while a ball sits in the gate. timecountdown holds the seconds still needed
+		// holding is 1 while a ball sits in the gate. timecountdown holds the seconds still needed
 		// for that to count as a hold.
-		if (timer1==0) {
+		if (holding==0) {
 			teleport=0;
 
 		}
-		if (timer1==1) {
+		if (holding==1) {
 
 			timecountdown -=Time.deltaTime;
 
@@ -87,7 +87,7 @@ public class Goal : MonoBehaviour
 			if (timecountdown <= 0) {
 				Debug.Log ("WINNNNNNNNNNNNNNNNNNNNNNNN++++");
 				teleport = 1;
-				timer1=0;
+				holding=0;
 				timecountdown= 1;
 
 				// Winning needs at least four counted entries.
@@ -127,7 +127,7 @@ public class Goal : MonoBehaviour
 			if (colInfo.tag=="ball") {
 
 			
-			timer1 = 1;
+			holding = 1;
 			teleport=1;
 
 			Debug.Log ("TRUE++++");
@@ -153,7 +153,7 @@ public class Goal : MonoBehaviour
 			Debug.Log ("FALUES++++" );
 			Debug.Log ("timecountdown++++" + timecountdown);
 
-			timer1=0;
+			holding=0;
 			teleport =0;
 			timecountdown= 1;
 			ligthdoor [0].SetActive (false);
