@@ -12,7 +12,7 @@ public class Musicbutton : MonoBehaviour
     /// Press cooldown. It drops 0.1 per frame from 1, so roughly ten frames must pass before the
     /// next press is accepted.
     /// </summary>
-    private float n = 1;
+    private float cooldown = 1;
    
 
     // Use this for initialization
@@ -45,20 +45,20 @@ public class Musicbutton : MonoBehaviour
     void Update()
     {
 
-        if (n >= 0)
+        if (cooldown >= 0)
         {
-            n -= 0.1f;
+            cooldown -= 0.1f;
         }
 
     }
 
     public void MusicFunButton()
     {
-        if (n <= 0 && numberOfTouch == 0)
+        if (cooldown <= 0 && numberOfTouch == 0)
         {
-            // Resetting n here also fails the second check below, so one press toggles once
+            // Resetting cooldown here also fails the second check below, so one press toggles once
             // instead of switching off and straight back on.
-            n = 1;
+            cooldown = 1;
             numberOfTouch = 1;
             MusiceBG.GetComponent<AudioSource>().Stop();
             MusicOn.SetActive(false);
@@ -67,11 +67,11 @@ public class Musicbutton : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        if (n <= 0 && numberOfTouch == 1)
+        if (cooldown <= 0 && numberOfTouch == 1)
         {
 
             MusiceBG.GetComponent<AudioSource>().Play();
-            n = 1;
+            cooldown = 1;
             numberOfTouch = 0;
             MusicOn.SetActive(true);
             MusicOff.SetActive(false);

@@ -10,7 +10,7 @@ public class SoundButton : MonoBehaviour
     /// Press cooldown. It drops 0.1 per frame from 1, so roughly ten frames must pass between
     /// accepted presses.
     /// </summary>
-    private float m = 1;
+    private float cooldown = 1;
 
     // Use this for initialization
     void Start()
@@ -39,9 +39,9 @@ public class SoundButton : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (m >=0)
+        if (cooldown >=0)
         {
-            m -= 0.1f;
+            cooldown -= 0.1f;
         }
 
             
@@ -51,10 +51,11 @@ public class SoundButton : MonoBehaviour
 
     public void SoundFunButton()
     {
-        if (m <= 0 && numberOfTouch == 0)
+        if (cooldown <= 0 && numberOfTouch == 0)
         {
-            // Resetting m here also fails the second check below, so one press toggles only once.
-            m = 1;
+            // Resetting cooldown here also fails the second check below, so one press toggles only
+            // once.
+            cooldown = 1;
             numberOfTouch = 1;
             gameObject.GetComponent<AudioSource>().Stop();
             SoundOn.SetActive(false);
@@ -63,10 +64,10 @@ public class SoundButton : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        if (m <= 0 && numberOfTouch == 1)
+        if (cooldown <= 0 && numberOfTouch == 1)
         {
             gameObject.GetComponent<AudioSource>().Play();
-            m = 1;
+            cooldown = 1;
             numberOfTouch = 0;
             SoundOn.SetActive(true);
             SoundOff.SetActive(false);
