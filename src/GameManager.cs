@@ -36,7 +36,7 @@ public class GameManager : MonoBehaviour
 		// Counts down in scaled time, so the clock halts while the game is paused and runs slower
 		// during slow motion.
 		timer -= Time.deltaTime;
-		this.timeText.text = string.Empty + string.Format ("{0:00}:{1:00}", (int)this.timer / 60, (int)this.timer % 60);
+		timeText.text = string.Format ("{0:00}:{1:00}", (int)timer / 60, (int)timer % 60);
 		if (this.timer <= 0f)
 		{
 

@@ -115,7 +115,7 @@ public class Goal : MonoBehaviour
 		if (!isLevelComplete)
 		{
 			totalTime += Time.deltaTime;
-			timerText.text = string.Empty + totalTime.ToString();
+			timerText.text = totalTime.ToString();
 
 		}
 	}

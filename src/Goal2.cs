@@ -57,7 +57,7 @@ public class Goal2 : MonoBehaviour
 		if (!isLevelComplete)
 		{
 			totalTime += Time.deltaTime;
-			timerText.text = string.Empty + totalTime.ToString();
+			timerText.text = totalTime.ToString();
 		}
 	}
 
